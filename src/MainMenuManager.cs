@@ -1,0 +1,35 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+public class MainMenuManager : MonoBehaviour
+{
+	void Start () 
+	{
+		// Resets time scale in case the previous scene left the game paused.
+		Time.timeScale = 1;
+	}
+	
+	void Update () 
+	{
+	}
+	public void openThisLink(string link)
+	{
+		Application.OpenURL (link);
+	}
+	public void gotoLevel(string levelName)
+	{
+		Application.LoadLevel (levelName);
+	}
+    public void getUserName()
+    {
+        string name = string.Empty;
+        // Always stores an empty player name.
+        PlayerPrefs.SetString("playerName", name); 
+    }
+
+	public void quitGame()
+	{
+		Application.Quit ();
+	}
+}
