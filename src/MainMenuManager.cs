@@ -4,6 +4,8 @@ using UnityEngine.SceneManagement;
 
 public class MainMenuManager : MonoBehaviour
 {
+	public InputField userNameField;
+
 	void Start () 
 	{
 		// Resets time scale in case the previous scene left the game paused.
@@ -21,10 +23,13 @@ public class MainMenuManager : MonoBehaviour
 	{
 		Application.LoadLevel (levelName);
 	}
+	public void setLevel(int levelNum)
+	{
+		PlayerPositionManager.currentLevel = levelNum;
+	}
     public void getUserName()
     {
-        string name = string.Empty;
-        // Always stores an empty player name.
+        string name = userNameField.text;
         PlayerPrefs.SetString("playerName", name); 
     }
 

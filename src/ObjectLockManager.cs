@@ -108,6 +108,7 @@ public class ObjectLockManager : MonoBehaviour
     {
         changmao.SetActive(true);
         fuzi.SetActive(true);
+        ObjectHolder.SetActive(true);
         outOfCash.SetActive(false);
     }
 

@@ -21,7 +21,7 @@ public class WeaponSpear : MonoBehaviour
     {
         // The hit counts only while the owning enemy is attacking. Clearing isAttack marks the
         // attack as spent.
-        if (col.transform.CompareTag("Player") && enemyAiController.isattacking)
+        if (col.transform.CompareTag("Player") && enemyAiController.isattacking && enemyAiController.isAttack)
         {
             enemyAiController.isAttack = false;
             col.gameObject.GetComponent<RPGCharacterAnims.RPGCharacterController>().DamageHealth(damagePlayer);
