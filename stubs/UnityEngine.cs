@@ -88,9 +88,9 @@ namespace UnityEngine
             if (!was && activeInHierarchy && !Engine.loading) Engine.Enable(this);
         }
 
-        public void SendMessage(string methodName)
+        public void SendMessage(string methodName, object value = null)
         {
-            foreach (var component in components.ToList()) Engine.Call(component, methodName);
+            foreach (var component in components.ToList()) Engine.Call(component, methodName, value);
         }
     }
 
@@ -378,8 +378,8 @@ namespace UnityEngine
             var cb = b.GetComponent<Collider>();
             if (!ca || !cb || !ca.enabled || !cb.enabled || !a.activeInHierarchy || !b.activeInHierarchy) return false;
             string message = enter ? "OnTriggerEnter" : "OnTriggerExit";
-            foreach (var script in a.components.OfType<MonoBehaviour>().ToList()) Call(script, message, cb);
-            foreach (var script in b.components.OfType<MonoBehaviour>().ToList()) Call(script, message, ca);
+            a.SendMessage(message, cb);
+            b.SendMessage(message, ca);
             return true;
         }
 
