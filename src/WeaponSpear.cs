@@ -27,7 +27,7 @@ public class WeaponSpear : MonoBehaviour
             col.gameObject.GetComponent<RPGCharacterAnims.RPGCharacterController>().DamageHealth(damagePlayer);
         }
 
-        else if (col.transform.tag != "Player" && EnemyAiController.instance.isAttack)
+        else if (col.transform.tag != "Player" && enemyAiController.isAttack)
         {
             // Touching anything other than the player also ends the attack.
             enemyAiController.isAttack = false;
