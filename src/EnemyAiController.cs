@@ -3,7 +3,6 @@ using UnityEngine.AI;
 
 public class EnemyAiController : MonoBehaviour
 {
-    public static EnemyAiController instance;
     public Animator animation;
     public float lookRadius = 10f;
     public float attackRate = 1f;
@@ -16,7 +15,6 @@ public class EnemyAiController : MonoBehaviour
 
     void Awake()
     {
-        instance = this;
         agent = GetComponent<NavMeshAgent>();
     }
 
