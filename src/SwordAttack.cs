@@ -18,11 +18,10 @@ public class SwordAttack : MonoBehaviour
 
     public void OnTriggerEnter(Collider col)
     {
-        var rp = true;
         // The static cuttingTree flag marks an active swing; each branch clears it, so one swing
         // registers at most one strike. Non-short-circuit & evaluates both sides, which only
         // matters for side effects, none here.
-        if (col.transform.CompareTag("Tree") & RPGCharacterController.cuttingTree == rp)
+        if (col.transform.CompareTag("Tree") & RPGCharacterController.cuttingTree)
         {
             // Child 0 is shown as the hit effect; this throws if the struck object has no
             // children.
@@ -36,7 +35,7 @@ public class SwordAttack : MonoBehaviour
             treeMan.treeHealth--;
         }
 
-        if (col.transform.CompareTag("Stone") & RPGCharacterController.cuttingTree == rp)
+        if (col.transform.CompareTag("Stone") & RPGCharacterController.cuttingTree)
         {
             col.gameObject.transform.GetChild(0).transform.gameObject.SetActive(true);
             RPGCharacterController.cuttingTree = false;
@@ -46,12 +45,12 @@ public class SwordAttack : MonoBehaviour
             mineMan.stoneHealth--;
         }
 
-        if (col.transform.CompareTag("Enemy") & RPGCharacterController.cuttingTree == rp)
+        if (col.transform.CompareTag("Enemy") & RPGCharacterController.cuttingTree)
         {
             RPGCharacterController.cuttingTree = false;
             col.gameObject.GetComponent<CharacterStats>().TakeDamage(30f);
         }
-        else if (RPGCharacterController.cuttingTree == rp & col.transform.tag != "Stone" &
+        else if (RPGCharacterController.cuttingTree & col.transform.tag != "Stone" &
                  col.transform.tag != "Tree" & col.transform.tag != "Enemy")
         {
             RPGCharacterController.cuttingTree = false;
