@@ -5,7 +5,7 @@ public class CharacterStats : MonoBehaviour
 {
     public Image healthBar;
     public float maxHealth = 100f;
-    float health;
+    float barLoss;
     public GameObject animal;
 
     public float currentHealth { get; private set;  }
@@ -24,9 +24,9 @@ public class CharacterStats : MonoBehaviour
         
         // The bar loses damage over 100, whatever maxHealth is. For example, 25 damage takes 0.25
         // off fillAmount.
-        health = damage / 100;
+        barLoss = damage / 100;
         currentHealth -= damage;
-        healthBar.fillAmount -= health;
+        healthBar.fillAmount -= barLoss;
         enemyAiController.animation.SetTrigger("isHit");
         if(currentHealth <= 0)
         {
