@@ -4,12 +4,12 @@ public class GameSimeSuspension : MonoBehaviour
 {
 
 	public GameObject wheel;
-	private float number;
+	private float bodyHeight;
 
 	void Update () 
 	{
 		// The 0.32 offset keeps the body that far above the wheel's local height.
-		number = wheel.transform.localPosition.y + 0.32f;
-		transform.localPosition = new Vector3(transform.localPosition.x, number, transform.localPosition.z);
+		bodyHeight = wheel.transform.localPosition.y + 0.32f;
+		transform.localPosition = new Vector3(transform.localPosition.x, bodyHeight, transform.localPosition.z);
 	}
 }
