@@ -15,7 +15,7 @@ public class StoneManager : MonoBehaviour
     public Texture brokenStone;
     public GameObject InstentiateStones;
     GameObject StonePieces;
-    Transform position;
+    Transform spawnPoint;
     void Awake()
     {
         instance = this;
@@ -26,7 +26,7 @@ public class StoneManager : MonoBehaviour
         StonePieces = InstentiateStones;
         thisStone = transform.gameObject;
         // The first child marks where the broken pieces spawn.
-        position = gameObject.transform.GetChild(0).transform;
+        spawnPoint = gameObject.transform.GetChild(0).transform;
     }
 
     // Update is called once per frame
@@ -43,7 +43,7 @@ public class StoneManager : MonoBehaviour
         {
             // The flag is set first so the break runs once, even though Update keeps checking.
             isBroken = true;
-            Instantiate(StonePieces.gameObject, position.transform.position, Quaternion.identity);
+            Instantiate(StonePieces.gameObject, spawnPoint.transform.position, Quaternion.identity);
             healthVal.gameObject.SetActive(false);
             gameObject.SetActive(false);
 
